@@ -509,6 +509,9 @@ namespace WarShip
 			Boat.PointBoat.X=this.Width/2;
 			Boat.ImageBullet=this.picBomb.Image;
 			Boat.SizeBullet=this.picBomb.Size;
+			Boat.PointBullet=new Point[5];
+			Boat.StatusBullet=new int[5];
+			Boat.SpeedBullet=5;
 			//
 			for(int i=0;i<10;i++)
 				arrEnemy[i]=new CEnemy();
