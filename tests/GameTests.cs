@@ -76,10 +76,10 @@ namespace WarShip.Tests
 
                 var enemies = Field<CEnemy[]>(form, "arrEnemy");
                 for (int i = 0; i < 200 && enemies[0].StatusBoat == 0; i++)
-                    Call(form, "timLoad_Tick", form, EventArgs.Empty);
+                    Tick(form, "timLoad");
                 Assert.Equal(1, enemies[0].StatusBoat);
                 int x = enemies[0].PointBoat.X;
-                Call(form, "timMove_Tick", form, EventArgs.Empty);
+                Tick(form, "timMove");
                 Assert.Equal(x + enemies[0].SpeedBoat, enemies[0].PointBoat.X);
             }
         }
