@@ -21,6 +21,7 @@ namespace WarShip
 		private int mintBoat=0;
 		private int mintScore=0;
 		private int mintLevel=0;
+		private Random mran=new Random();
 
 		private System.Windows.Forms.PictureBox picEnemy8;
 		private System.Windows.Forms.Label lblStatus;
@@ -566,7 +567,7 @@ namespace WarShip
 
 		private void SetEnemyData(CEnemy enemy,int type)
 		{
-			Random ran=new Random();
+			Random ran=mran;
 			enemy.StatusBoat=1;
 			enemy.SpeedBoat=ran.Next(2,8);
 			switch(type)
@@ -691,11 +692,11 @@ namespace WarShip
 		private int GetEnemyType()
 		{
 			int type=0;
-			Random ran=new Random();
+			Random ran=mran;
 			// Draws 1..54-mintLevel. At level 1 that is 53 values, and 33 of them (1-32 and 34)
 			// yield an enemy. Each level removes one empty value, so spawns grow more frequent.
-			// Value 33 never spawns, and no value gives type 7.
-			int EAlt=ran.Next(1,55-mintLevel);
+			// Value 33 never spawns, and no value gives type 7. From level 53 the draw is always 1.
+			int EAlt=ran.Next(1,Math.Max(2,55-mintLevel));
 			if(EAlt>=1 && EAlt<=10)
                 type=1;
 			else if(EAlt<=20)
@@ -753,7 +754,7 @@ namespace WarShip
 					break;
 				case "F3":
 					// Pausing stops all three timers. Resuming also restarts timMessage, which
-					// hides the label and reactivates the ship after 3000 ms.
+					// hides the label and, unless the game is over, reactivates the ship after 3000 ms.
 					if(this.timMove.Enabled==true)
 					{
 						lblMessage.Visible=true;
@@ -991,7 +992,9 @@ namespace WarShip
 		private void timMessage_Tick(object sender, System.EventArgs e)
 		{
 			// Runs once per message, then turns itself off and restarts movement and spawning.
-			Boat.StatusBoat=1;
+			// After the last ship is lost it stays down until F2.
+			if(mintBoat>=0)
+				Boat.StatusBoat=1;
 			this.lblMessage.Visible=false;
 			this.timMessage.Enabled=false;
 			this.timMove.Enabled=true;

@@ -81,6 +81,9 @@ namespace WarShip.Tests
                 int x = enemies[0].PointBoat.X;
                 Tick(form, "timMove");
                 Assert.Equal(x + enemies[0].SpeedBoat, enemies[0].PointBoat.X);
+                // Spawning goes on past level 54.
+                Set(form, "mintLevel", 55);
+                Tick(form, "timLoad");
             }
         }
 
