@@ -567,9 +567,8 @@ namespace WarShip
 
 		private void SetEnemyData(CEnemy enemy,int type)
 		{
-			Random ran=mran;
 			enemy.StatusBoat=1;
-			enemy.SpeedBoat=ran.Next(2,8);
+			enemy.SpeedBoat=mran.Next(2,8);
 			switch(type)
 			{
 				case 1:	//L1
@@ -580,7 +579,7 @@ namespace WarShip
 					// Right-entering types start at the right edge with negated speed.
 					enemy.PointBoat.X=-enemy.SizeBoat.Width;
 					// The upper bound of Next is exclusive, so depth falls in 100..329.
-					enemy.PointBoat.Y=ran.Next(100,330);
+					enemy.PointBoat.Y=mran.Next(100,330);
 					enemy.Score=20;
 					//Mine
 					enemy.StatusBullet=0;
@@ -595,7 +594,7 @@ namespace WarShip
 					enemy.SizeBoat=this.picEnemy12.Size;
 					enemy.SpeedBoat=-enemy.SpeedBoat;
 					enemy.PointBoat.X=this.picGame.Width;
-					enemy.PointBoat.Y=ran.Next(100,330);
+					enemy.PointBoat.Y=mran.Next(100,330);
 					enemy.Score=20;
 					//Mine
 					enemy.StatusBullet=0;
@@ -608,7 +607,7 @@ namespace WarShip
 					enemy.SizeBoat=this.picEnemy21.Size;
 					enemy.SpeedBoat=enemy.SpeedBoat;
 					enemy.PointBoat.X=-enemy.SizeBoat.Width;
-					enemy.PointBoat.Y=ran.Next(100,330);
+					enemy.PointBoat.Y=mran.Next(100,330);
 					enemy.Score=30;
 					//Mine
 					enemy.StatusBullet=0;
@@ -621,7 +620,7 @@ namespace WarShip
 					enemy.SizeBoat=this.picEnemy22.Size;
 					enemy.SpeedBoat=-enemy.SpeedBoat;
 					enemy.PointBoat.X=this.picGame.Width;
-					enemy.PointBoat.Y=ran.Next(100,330);
+					enemy.PointBoat.Y=mran.Next(100,330);
 					enemy.Score=30;
 					//Mine
 					enemy.StatusBullet=0;
@@ -634,7 +633,7 @@ namespace WarShip
 					enemy.SizeBoat=this.picEnemy31.Size;
 					enemy.SpeedBoat=enemy.SpeedBoat;
 					enemy.PointBoat.X=-enemy.SizeBoat.Width;
-					enemy.PointBoat.Y=ran.Next(100,330);
+					enemy.PointBoat.Y=mran.Next(100,330);
 					enemy.Score=50;
 					//Mine
 					enemy.StatusBullet=0;
@@ -647,7 +646,7 @@ namespace WarShip
 					enemy.SizeBoat=this.picEnemy32.Size;
 					enemy.SpeedBoat=-enemy.SpeedBoat;
 					enemy.PointBoat.X=this.picGame.Width;
-					enemy.PointBoat.Y=ran.Next(100,330);
+					enemy.PointBoat.Y=mran.Next(100,330);
 					enemy.Score=50;
 					//Mine
 					enemy.StatusBullet=0;
@@ -660,7 +659,7 @@ namespace WarShip
 					enemy.SizeBoat=this.picEnemy42.Size;
 					enemy.SpeedBoat=-enemy.SpeedBoat;
 					enemy.PointBoat.X=this.picGame.Width;
-					enemy.PointBoat.Y=ran.Next(100,330);
+					enemy.PointBoat.Y=mran.Next(100,330);
 					enemy.Score=100;
 					//Mine
 					enemy.StatusBullet=0;
@@ -692,11 +691,10 @@ namespace WarShip
 		private int GetEnemyType()
 		{
 			int type=0;
-			Random ran=mran;
 			// Draws 1..54-mintLevel. At level 1 that is 53 values, and 33 of them (1-32 and 34)
 			// yield an enemy. Each level removes one empty value, so spawns grow more frequent.
 			// Value 33 never spawns, and no value gives type 7. From level 53 the draw is always 1.
-			int EAlt=ran.Next(1,Math.Max(2,55-mintLevel));
+			int EAlt=mran.Next(1,Math.Max(2,55-mintLevel));
 			if(EAlt>=1 && EAlt<=10)
                 type=1;
 			else if(EAlt<=20)
