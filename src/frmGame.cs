@@ -694,20 +694,20 @@ namespace WarShip
 			// Draws 1..54-mintLevel. At level 1 that is 53 values, and 33 of them (1-32 and 34)
 			// yield an enemy. Each level removes one empty value, so spawns grow more frequent.
 			// Value 33 never spawns, and no value gives type 7. From level 53 the draw is always 1.
-			int EAlt=mran.Next(1,Math.Max(2,55-mintLevel));
-			if(EAlt>=1 && EAlt<=10)
+			int draw=mran.Next(1,Math.Max(2,55-mintLevel));
+			if(draw>=1 && draw<=10)
                 type=1;
-			else if(EAlt<=20)
+			else if(draw<=20)
 				type=2;
-			else if(EAlt<=25)
+			else if(draw<=25)
 				type=3;
-			else if(EAlt<=30)
+			else if(draw<=30)
 				type=4;
-			else if(EAlt==31)
+			else if(draw==31)
 				type=5;
-			else if(EAlt==32)
+			else if(draw==32)
 				type=6;
-			else if(EAlt==34)
+			else if(draw==34)
 			{
 				type=8;
 				// The largest type only appears after level 5; until then its value gives type 2.
