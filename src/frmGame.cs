@@ -574,7 +574,6 @@ namespace WarShip
 				case 1:	//L1
 					enemy.ImageBoat=GetTransImage(this.picEnemy11.Image);
 					enemy.SizeBoat=this.picEnemy11.Size;
-					enemy.SpeedBoat=enemy.SpeedBoat;
 					// Left-entering types start just off the left edge with positive speed.
 					// Right-entering types start at the right edge with negated speed.
 					enemy.PointBoat.X=-enemy.SizeBoat.Width;
@@ -605,7 +604,6 @@ namespace WarShip
 				case 3: //L2
 					enemy.ImageBoat=GetTransImage(this.picEnemy21.Image);
 					enemy.SizeBoat=this.picEnemy21.Size;
-					enemy.SpeedBoat=enemy.SpeedBoat;
 					enemy.PointBoat.X=-enemy.SizeBoat.Width;
 					enemy.PointBoat.Y=mran.Next(100,330);
 					enemy.Score=30;
@@ -631,7 +629,6 @@ namespace WarShip
 				case 5: //L3
 					enemy.ImageBoat=GetTransImage(this.picEnemy31.Image);
 					enemy.SizeBoat=this.picEnemy31.Size;
-					enemy.SpeedBoat=enemy.SpeedBoat;
 					enemy.PointBoat.X=-enemy.SizeBoat.Width;
 					enemy.PointBoat.Y=mran.Next(100,330);
 					enemy.Score=50;
